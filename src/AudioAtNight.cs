@@ -1,0 +1,43 @@
+using UnityEngine;
+
+/// Enables the audio source if it's night. Needs AudioSource.
+/// 
+/// Does not work if fullDayNight is disabled.
+
+[RequireComponent(typeof(AudioSource))]
+public class AudioAtNight : MonoBehaviour
+{
+    /// Interpolation factor
+    private float lerpTime = 0f;
+    /// Time to interpolate between day and night (in seconds).
+    public float fadeTime = 1f;
+
+    public TOD_Sky sky;
+    private AudioSource audioComponent;
+    /// <summary>
+    /// The volume set in the Inspector is taken as the full night level.
+    /// </summary>
+    private float audioVolume;
+
+    protected void OnEnable()
+    {
+        // Get TOD_Sky instance.
+        if (!sky) sky = TOD_Sky.Instance;
+
+        audioComponent = GetComponent<AudioSource>();
+        audioVolume = audioComponent.volume;
+        // Starts silent during the day, because lerpTime begins at 0 and the volume rises over
+        // fadeTime seconds.
+        if (!sky.IsNight) audioComponent.volume = 0f;
+    }
+
+    protected void Update()
+    {
+        // Interpolate between night and day.
+        int lerpDir = sky.IsNight ? 1 : -1;
+        // lerpTime stays between 0 and 1, so the volume never goes past the stored level or below
+        // zero.
+        lerpTime = Mathf.Clamp01(lerpTime + lerpDir * (Time.deltaTime / fadeTime));
+        audioComponent.volume = Mathf.Lerp(0f, audioVolume, lerpTime);
+    }
+}
