@@ -46,7 +46,7 @@ Console.WriteLine($"  preset {GlobalSettings.presets.value}, caption '{GlobalSet
 
 Console.WriteLine("6. Game scene: DeviceTime");
 var weather = TOD_WeatherType.Rain;
-var game = Scenes.LoadGame(weather);
+var game = Scenes.LoadGame();
 Console.WriteLine($"  sky clock {game.sky.Cycle.DateTime:HH:mm:ss}, local time {DateTime.Now:HH:mm:ss}");
 
 Console.WriteLine("7. Day, night and weather, each held for 3 s (fade time 2 s); day / night / weather:");

@@ -68,11 +68,12 @@ public static class Scenes
     }
 
     /// <summary>
-    /// A level: the day, night and weather scripts (fade time 2 s; the weather ones at the given
-    /// weather) in day / night / weather order, the pause menu, the Back key prompt and a car.
+    /// A level: the day, night and weather scripts (fade time 2 s; the weather ones at rain) in
+    /// day / night / weather order, the pause menu, the Back key prompt and a car.
     /// </summary>
-    public static Game LoadGame(TOD_WeatherType weather)
+    public static Game LoadGame()
     {
+        var weather = TOD_WeatherType.Rain;
         Host.LoadLevel(3);
         var game = new Game { sky = Add<TOD_Sky>("Sky") };
         Add<DeviceTime>("DeviceTime");

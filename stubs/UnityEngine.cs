@@ -28,7 +28,7 @@ namespace UnityEngine
             live.Add(this);
         }
 
-        public bool active { get => isActive; set => SetActive(value); }
+        public bool active => isActive;
 
         public static GameObject Find(string name) => live.FirstOrDefault(g => g.isActive && g.name == name);
 

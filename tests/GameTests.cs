@@ -21,10 +21,10 @@ public class GameTests
         (SystemInfo.systemMemorySize, SystemInfo.processorFrequency) = (4096, 2400);
     }
 
-    static Scenes.Game LoadGameAt(int hour, TOD_WeatherType weather)
+    static Scenes.Game LoadGameAtClearNoon()
     {
-        var game = Scenes.LoadGame(TOD_WeatherType.Rain);
-        SetSky(game, hour, weather);
+        var game = Scenes.LoadGame();
+        SetSky(game, 12, TOD_WeatherType.Clear);
         return game;
     }
 
@@ -47,23 +47,23 @@ public class GameTests
 
     [Fact]
     public void AudioFadesTowardItsLevelWhileItsTimeOrWeatherHolds() =>
-        DayThenRainyNight(LoadGameAt(12, TOD_WeatherType.Clear), g => g.audio.Select(a => a.volume).ToArray(),
+        DayThenRainyNight(LoadGameAtClearNoon(), g => g.audio.Select(a => a.volume).ToArray(),
             new[] { 0.4f, 0, 0 }, new[] { 0, 0.8f, 0.8f });
 
     [Fact]
     public void LightFadesAndIsDisabledAtZero() =>
-        DayThenRainyNight(LoadGameAt(12, TOD_WeatherType.Clear), g => g.lights.Select(l => (l.intensity, l.enabled)).ToArray(),
+        DayThenRainyNight(LoadGameAtClearNoon(), g => g.lights.Select(l => (l.intensity, l.enabled)).ToArray(),
             new[] { (1f, true), (0f, false), (0f, false) }, new[] { (0f, false), (2f, true), (2f, true) });
 
     [Fact]
     public void ParticlesFadeTheirEmission() =>
-        DayThenRainyNight(LoadGameAt(12, TOD_WeatherType.Clear), g => g.particles.Select(p => p.emissionRate).ToArray(),
+        DayThenRainyNight(LoadGameAtClearNoon(), g => g.particles.Select(p => p.emissionRate).ToArray(),
             new[] { 25f, 0, 0 }, new[] { 0, 50f, 50f });
 
     [Fact]
     public void RenderersSwitchAtOnce()
     {
-        var game = LoadGameAt(12, TOD_WeatherType.Clear);
+        var game = LoadGameAtClearNoon();
         Host.Frame(0.01f);
         Assert.Equal(new[] { true, false, false }, game.renderers.Select(r => r.enabled));
         SetSky(game, 0, TOD_WeatherType.Rain);
@@ -215,7 +215,7 @@ public class GameTests
     [Fact]
     public void PauseAndResumeClickStopTimeAndSwapThePanels()
     {
-        var game = Scenes.LoadGame(TOD_WeatherType.Rain);
+        var game = Scenes.LoadGame();
         Host.Frame(0.02f);
         Assert.Same(game.pause, PreCloseScreen.pauseMen);
         game.pause.Pause();
@@ -239,7 +239,7 @@ public class GameTests
     [Fact]
     public void BackKeyOpensThePromptThatResumesRatesAndQuits()
     {
-        var game = Scenes.LoadGame(TOD_WeatherType.Rain);
+        var game = Scenes.LoadGame();
         Host.Frame(0.02f);
         Back();
         Assert.Equal((true, true, 0f), (game.prompt.active, PauseMenuOne.Paused, Time.timeScale));
@@ -256,7 +256,7 @@ public class GameTests
     [Fact]
     public void BackKeyLeavesAPausedGamePausedAndWaitsForTheAd()
     {
-        var game = Scenes.LoadGame(TOD_WeatherType.Rain);
+        var game = Scenes.LoadGame();
         Host.Frame(0.02f);
         game.pause.Pause();
         Back();
@@ -271,7 +271,7 @@ public class GameTests
     [Fact]
     public void MudguardTurnsByTheSteerAngleOnItsRestRotation()
     {
-        var game = Scenes.LoadGame(TOD_WeatherType.Rain);
+        var game = Scenes.LoadGame();
         foreach (var (angle, expected) in new[] { (25f, new[] { -0.0189, 0.2156, 0.0851, 0.9726 }), (-15f, new[] { 0.0114, -0.1300, 0.0864, 0.9877 }) })
         {
             game.car.CurrentSteerAngle = angle;
