@@ -24,8 +24,12 @@ public class AudioAtDay : MonoBehaviour
         // Get TOD_Sky instance.
         if (!sky) sky = TOD_Sky.Instance;
 
-        audioComponent = GetComponent<AudioSource>();
-        audioVolume = audioComponent.volume;
+        // Only the first enable reads the Inspector level; a later one would read a faded value.
+        if (!audioComponent)
+        {
+            audioComponent = GetComponent<AudioSource>();
+            audioVolume = audioComponent.volume;
+        }
         // Starts silent at night, because lerpTime begins at 0 and the volume rises over fadeTime
         // seconds.
         if (!sky.IsDay) audioComponent.volume = 0f;

@@ -24,8 +24,12 @@ public class AudioAtNight : MonoBehaviour
         // Get TOD_Sky instance.
         if (!sky) sky = TOD_Sky.Instance;
 
-        audioComponent = GetComponent<AudioSource>();
-        audioVolume = audioComponent.volume;
+        // Only the first enable reads the Inspector level; a later one would read a faded value.
+        if (!audioComponent)
+        {
+            audioComponent = GetComponent<AudioSource>();
+            audioVolume = audioComponent.volume;
+        }
         // Starts silent during the day, because lerpTime begins at 0 and the volume rises over
         // fadeTime seconds.
         if (!sky.IsNight) audioComponent.volume = 0f;

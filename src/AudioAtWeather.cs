@@ -26,8 +26,12 @@ public class AudioAtWeather : MonoBehaviour
         // Get TOD_Sky instance.
         if (!sky) sky = TOD_Sky.Instance;
 
-        audioComponent = GetComponent<AudioSource>();
-        audioVolume = audioComponent.volume;
+        // Only the first enable reads the Inspector level; a later one would read a faded value.
+        if (!audioComponent)
+        {
+            audioComponent = GetComponent<AudioSource>();
+            audioVolume = audioComponent.volume;
+        }
         // Starts silent unless the current weather already matches type.
         if (sky.Components.Weather.Weather != type) audioComponent.volume = 0f;
     }

@@ -25,8 +25,12 @@ public class LightAtNight : MonoBehaviour
         // Get TOD_Sky instance.
         if (!sky) sky = TOD_Sky.Instance;
 
-        lightComponent = GetComponent<Light>();
-        lightIntensity = lightComponent.intensity;
+        // Only the first enable reads the Inspector level; a later one would read a faded value.
+        if (!lightComponent)
+        {
+            lightComponent = GetComponent<Light>();
+            lightIntensity = lightComponent.intensity;
+        }
     }
 
     protected void Update()

@@ -24,8 +24,12 @@ public class ParticleAtNight : MonoBehaviour
         // Get TOD_Sky instance.
         if (!sky) sky = TOD_Sky.Instance;
 
-        particleComponent = GetComponent<ParticleSystem>();
-        particleEmission = particleComponent.emissionRate;
+        // Only the first enable reads the Inspector level; a later one would read a faded value.
+        if (!particleComponent)
+        {
+            particleComponent = GetComponent<ParticleSystem>();
+            particleEmission = particleComponent.emissionRate;
+        }
     }
 
     protected void Update()

@@ -34,31 +34,46 @@ public class GameTests
         game.sky.Components.Weather.Weather = weather;
     }
 
-    // Noon and clear for 1 s (half the fade), then midnight and rain for 2 s; day / night / weather.
-    static void DayThenRainyNight<T>(Scenes.Game game, Func<Scenes.Game, T[]> read, T[] halfDay, T[] rainyNight)
+    // Noon and clear for 1 s (half the fade), each object switched off and on, 1 s more, then
+    // midnight and rain for 2 s; day / night / weather.
+    static void DayThenRainyNight<C, T>(Scenes.Game game, C[] parts, Func<C, T> read, T[] halfDay, T[] fullDay, T[] rainyNight) where C : Component
     {
         Host.Frame(1);
-        Assert.Equal(halfDay, read(game));
+        Assert.Equal(halfDay, parts.Select(read));
+        foreach (var part in parts)
+        {
+            part.gameObject.SetActive(false);
+            part.gameObject.SetActive(true);
+        }
+        Host.Frame(1);
+        Assert.Equal(fullDay, parts.Select(read));
         SetSky(game, 0, TOD_WeatherType.Rain);
         Host.Frame(1);
         Host.Frame(1);
-        Assert.Equal(rainyNight, read(game));
+        Assert.Equal(rainyNight, parts.Select(read));
     }
 
     [Fact]
-    public void AudioFadesTowardItsLevelWhileItsTimeOrWeatherHolds() =>
-        DayThenRainyNight(LoadGameAtClearNoon(), g => g.audio.Select(a => a.volume).ToArray(),
-            new[] { 0.4f, 0, 0 }, new[] { 0, 0.8f, 0.8f });
+    public void AudioFadesTowardItsLevelWhileItsTimeOrWeatherHolds()
+    {
+        var game = LoadGameAtClearNoon();
+        DayThenRainyNight(game, game.audio, a => a.volume, new[] { 0.4f, 0, 0 }, new[] { 0.8f, 0, 0 }, new[] { 0, 0.8f, 0.8f });
+    }
 
     [Fact]
-    public void LightFadesAndIsDisabledAtZero() =>
-        DayThenRainyNight(LoadGameAtClearNoon(), g => g.lights.Select(l => (l.intensity, l.enabled)).ToArray(),
-            new[] { (1f, true), (0f, false), (0f, false) }, new[] { (0f, false), (2f, true), (2f, true) });
+    public void LightFadesAndIsDisabledAtZero()
+    {
+        var game = LoadGameAtClearNoon();
+        DayThenRainyNight(game, game.lights, l => (l.intensity, l.enabled),
+            new[] { (1f, true), (0f, false), (0f, false) }, new[] { (2f, true), (0f, false), (0f, false) }, new[] { (0f, false), (2f, true), (2f, true) });
+    }
 
     [Fact]
-    public void ParticlesFadeTheirEmission() =>
-        DayThenRainyNight(LoadGameAtClearNoon(), g => g.particles.Select(p => p.emissionRate).ToArray(),
-            new[] { 25f, 0, 0 }, new[] { 0, 50f, 50f });
+    public void ParticlesFadeTheirEmission()
+    {
+        var game = LoadGameAtClearNoon();
+        DayThenRainyNight(game, game.particles, p => p.emissionRate, new[] { 25f, 0, 0 }, new[] { 50f, 0, 0 }, new[] { 0, 50f, 50f });
+    }
 
     [Fact]
     public void RenderersSwitchAtOnce()
