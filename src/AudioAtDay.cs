@@ -38,10 +38,10 @@ public class AudioAtDay : MonoBehaviour
     protected void Update()
     {
         // Interpolate between night and day.
-        int LerpDir = sky.IsDay ? 1 : -1;
+        int lerpDir = sky.IsDay ? 1 : -1;
         // Each frame moves lerpTime by deltaTime / fadeTime; with fadeTime 2 a full fade takes 2
         // seconds. A fadeTime of 0 gives a division by zero.
-        lerpTime = Mathf.Clamp01(lerpTime + LerpDir * (Time.deltaTime / fadeTime));
+        lerpTime = Mathf.Clamp01(lerpTime + lerpDir * (Time.deltaTime / fadeTime));
         audioComponent.volume = Mathf.Lerp(0f, audioVolume, lerpTime);
     }
 }
