@@ -414,8 +414,6 @@ public class GlobalSettings : MonoBehaviour {
 			float low = 0;
 			float medium = 0;
 			float high = 0;
-			float ultra = 0;
-			float u1 = 0;
 			// A mismatch resets a counter to 0, so a counter reaches 7 only if all seven values
 			// match its preset.
 			for (int i = 0; i < 7; i++) {
