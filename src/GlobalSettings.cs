@@ -515,14 +515,14 @@ public class GlobalSettings : MonoBehaviour {
 	/// Every call copies all four rows into gp0 to gp3, so those arrays need at least seven
 	/// entries.
 	/// </summary>
-	void arraysSet(int a, float a1, float a2, float a3, float a4, float a5, float a6, float a7){
-		arrayPressets [a,0] = a1;
-		arrayPressets [a,1] = a2;
-		arrayPressets [a,2] = a3;
-		arrayPressets [a,3] = a4;
-		arrayPressets [a,4] = a5;
-		arrayPressets [a,5] = a6;
-		arrayPressets [a,6] = a7;
+	void arraysSet(int row, float tq, float sq, float aa, float cf, float bmd, float td, float gd){
+		arrayPressets [row,0] = tq;
+		arrayPressets [row,1] = sq;
+		arrayPressets [row,2] = aa;
+		arrayPressets [row,3] = cf;
+		arrayPressets [row,4] = bmd;
+		arrayPressets [row,5] = td;
+		arrayPressets [row,6] = gd;
 		for (int d = 0; d < 7; d++) {
 			gp0 [d] = arrayPressets [0, d];
 		}
