@@ -1,5 +1,5 @@
 // The start: loads the game's scenes as the engine would (Scenes), from the game's own scripts on
-// the stand-ins in stubs/, then plays the player's clicks and keys and prints what each job did.
+// the stand-ins in stubs/, then plays the player's clicks and keys and prints what each script did.
 using System;
 using System.Linq;
 using UnityEngine;
